@@ -55,6 +55,7 @@ public class OptionsButtonPlay : MonoBehaviour
         FindObjectOfType<PlayerController>().canStart = true;
         isOpened = false;
         options.gameObject.SetActive(false);
+        StartCoroutine(store.MoveCameraBack());
         currentSprite.sprite = optionsButton;
         Debug.Log("Exiting: Options");
 

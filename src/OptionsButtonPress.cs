@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.SceneManagement;
 
 public class OptionsButtonPress : MonoBehaviour
 {
@@ -23,5 +24,6 @@ public class OptionsButtonPress : MonoBehaviour
 
     void Options()
     {
+        SceneManager.LoadScene(0);
     }
 }

@@ -28,9 +28,9 @@ public class PillarController : MonoBehaviour {
         if (score.score > 2)
         {
             newColor = new Color(Random.Range(0f, 1f), Random.Range(0f, 1f), Random.Range(0f, 1f));
-            // Integer division: scores from 3 to 9 give zero, so the alpha becomes infinity; at 20
-            // it is halved.
-            newColor.a /= FindObjectOfType<ScoreController>().score / 10;
+            // Divided by a tenth of the score: from 3 to 9 the alpha rises above 1; at 20 it is
+            // halved.
+            newColor.a /= FindObjectOfType<ScoreController>().score / 10f;
             osSprite.color = newColor;
         }
 
