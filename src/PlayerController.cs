@@ -37,7 +37,7 @@ public class PlayerController : MonoBehaviour
     float ymove;
     Rigidbody2D rb;
     Vector2 newPositionx;
-    Vector2 newPositinoy;
+    Vector2 newPositiony;
     Vector3 newRotation;
     public AudioSource audio;
     public GameObject audioObject;
@@ -215,7 +215,7 @@ public class PlayerController : MonoBehaviour
             // When ymove is exactly zero the previous vertical step is kept rather than cleared.
             if (ymove != 0)
             {
-                newPositinoy = ymove * Vector2.up * verticalSpeed * Time.deltaTime;
+                newPositiony = ymove * Vector2.up * verticalSpeed * Time.deltaTime;
             }
    
             PerformMovement();
@@ -243,7 +243,7 @@ public class PlayerController : MonoBehaviour
     {
 
         // MovePosition keeps the move inside physics so pillar collisions still fire.
-        Vector2 newPosition = rb.position + newPositionx + newPositinoy;
+        Vector2 newPosition = rb.position + newPositionx + newPositiony;
         rb.MovePosition(newPosition);
 
 
